@@ -98,6 +98,7 @@ namespace TianMaoTaoBao_WholePage
                 // executable's folder.
                 Helper.Write_txt(Directory.GetCurrentDirectory() + "\\ErrorRecordLog.txt", ex.Message + "\r\n---------------------------------\r\n" + ex.StackTrace + "\r\n---------------------------------\r\n", 1);
             }
+            Application.Run(new PurchaseForm3());
         }
     }
 }

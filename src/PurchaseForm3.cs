@@ -261,11 +261,11 @@ namespace TianMaoTaoBao_WholePage
             // from this snapshot, while the clicks act on the live DOM, so the two must still
             // match.
             string totalcookie = webBrowser1.GetMainFrame().GetSourceAsync().Result;
-            string getsjc = Helper.GetZhongjianStr(totalcookie, @"class=""list-leading""", "</ul>", "", "", 1, 1);
+            string getsjc = GetZhongjianStr(totalcookie, @"class=""list-leading""", "</ul>", "", "", 1, 1);
 
-            List<string> colorlist = Helper.str_FindStr(getsjc, "<li>", "</li>", 0, true, false, false, "", "", "", "");
+            List<string> colorlist = BaseTools.str_FindStr(getsjc, "<li>", "</li>", 0, true, false, false, "", "", "", "");
             string str = "";
-            string offerId = Helper.GetZhongjianStr(itemUrl + "&", @"offer/", ".htm", "", "", 1, 1);
+            string offerId = GetZhongjianStr(itemUrl + "&", @"offer/", ".htm", "", "", 1, 1);
 
             if (colorlist.Count > 0)
             {
@@ -273,7 +273,7 @@ namespace TianMaoTaoBao_WholePage
                 // This assumes one image per colour, in the same order.
                 for (int i = 0; i < colorlist.Count; i++)
                 {
-                    string skucas = Helper.GetZhongjianStr(colorlist[i], "title=\"", "\"", "", "", 1, 1);
+                    string skucas = GetZhongjianStr(colorlist[i], "title=\"", "\"", "", "", 1, 1);
                     // Colour and size must equal the page text exactly; the comparison is ordinal
                     // and case-sensitive.
                     if (skucas == yanse)
@@ -285,8 +285,8 @@ namespace TianMaoTaoBao_WholePage
                 }
             }
 
-            string hednang = Helper.GetZhongjianStr(totalcookie, @"class=""table-sku""", "</table>", "", "", 1, 1);
-            List<string> hednanglist = Helper.str_FindStr(hednang, "<tr", "</tr>", 0, true, false, false, "", "", "", "");
+            string hednang = GetZhongjianStr(totalcookie, @"class=""table-sku""", "</table>", "", "", 1, 1);
+            List<string> hednanglist = BaseTools.str_FindStr(hednang, "<tr", "</tr>", 0, true, false, false, "", "", "", "");
 
             if (hednanglist.Count > 0)
             {
@@ -294,7 +294,7 @@ namespace TianMaoTaoBao_WholePage
                 {
                     // &quot; is stripped so the skuName value can be read. The value ends at the
                     // next comma.
-                    string chimaa = Helper.GetZhongjianStr(hednanglist[i].Replace("&quot;", ""), "skuName:", ",", "", "", 1, 1);
+                    string chimaa = GetZhongjianStr(hednanglist[i].Replace("&quot;", ""), "skuName:", ",", "", "", 1, 1);
                     if (chimaa == chima)
                     {
                         // Table row i maps to 'amount-up' element i + 1, so row 2 clicks index 3.
@@ -332,7 +332,7 @@ namespace TianMaoTaoBao_WholePage
 
                         // The search pattern has literal quotes, so it matches only when the
                         // attribute text contains real quotes after &quot; is removed.
-                        string skuname = Helper.GetZhongjianStr(tpsKIUOs.Result.Result.ToString().Replace("&quot;", ""), @"""skuName"":""", @""",", "", "", 1, 1);
+                        string skuname = GetZhongjianStr(tpsKIUOs.Result.Result.ToString().Replace("&quot;", ""), @"""skuName"":""", @""",", "", "", 1, 1);
                         if (skuname == chima)
                         {
                             webBrowser1.EvaluateScriptAsync("document.getElementsByTagName('tr')[" + i + "].style='color:red'");
@@ -1668,7 +1668,7 @@ namespace TianMaoTaoBao_WholePage
         /// 打开网页
         /// </summary>  
         /// <param name="url">网站格式如:https://mail.sina.com.cn/</param>      
-        public string OpenUrl(string url, string Method, string postData, bool useCookie, Dictionary<string, string> Heards, Encoding encodeing)
+        public static string OpenUrl(string url, string Method, string postData, bool useCookie, Dictionary<string, string> Heards, Encoding encodeing)
         {
             HttpWebRequest request = null;
             HttpWebResponse response = null;
