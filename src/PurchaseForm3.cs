@@ -80,6 +80,7 @@ namespace TianMaoTaoBao_WholePage
                 browserSettings.FileAccessFromFileUrls = CefState.Enabled;
                 browserSettings.UniversalAccessFromFileUrls = CefState.Enabled;
                 browserSettings.WebSecurity = CefState.Enabled;
+                webBrowser1.BrowserSettings = browserSettings;
 
 
                 webBrowser1.LifeSpanHandler = new common.OpenPageSelf();

@@ -96,8 +96,9 @@ namespace CefSharp
             Directory.CreateDirectory(dataDir);
             string portFile = Path.Combine(dataDir, "DevToolsActivePort");
             File.Delete(portFile);
+            // CEF has no pop-up blocker: every pop-up goes to the LifeSpanHandler.
             ProcessStartInfo start = new ProcessStartInfo("chromium",
-                "--headless --no-sandbox --disable-gpu --disable-quic --no-first-run --disable-background-networking --disable-component-update --disable-sync --remote-debugging-port=0" +
+                "--headless --disable-popup-blocking --no-sandbox --disable-gpu --disable-quic --no-first-run --disable-background-networking --disable-component-update --disable-sync --remote-debugging-port=0" +
                 " \"--user-data-dir=" + dataDir + "\" \"--lang=" + settings.Locale + "\" \"--accept-lang=" + settings.AcceptLanguageList + "\" \"--user-agent=" + settings.UserAgent + "\"");
             start.UseShellExecute = false;
             start.RedirectStandardOutput = true;

@@ -149,11 +149,11 @@ namespace CefSharp.WinForms
         {
             if (Interlocked.Increment(ref paintRequests) == 1)
             {
-                Task.Run(Paint);
+                Task.Run(Capture);
             }
         }
 
-        private async Task Paint()
+        private async Task Capture()
         {
             int served;
             do

@@ -6,7 +6,7 @@ namespace MoGuJie.common
     public static class zipHelper
     {
         /// <summary>
-        /// Unpacks the zip into the folder; existing files are replaced only when overwrite is set.
+        /// Unpacks the zip into the folder, replacing files that are there when overwrite is set.
         /// </summary>
         public static void Decompression(string zipPath, string targetDir, bool overwrite)
         {
@@ -16,7 +16,7 @@ namespace MoGuJie.common
                 {
                     string target = Path.Combine(targetDir, entry.FullName);
                     Directory.CreateDirectory(Path.GetDirectoryName(target));
-                    if (entry.Name != "" && (overwrite || !File.Exists(target)))
+                    if (entry.Name != "")
                     {
                         entry.ExtractToFile(target, overwrite);
                     }
