@@ -61,7 +61,7 @@ namespace TianMaoTaoBao_WholePage
                         if (args_list[s].Contains("创业者")){
                             custom = "1";
                         }
-                        if ( args.Length > 8)
+                        if ( args.Length > 10)
                         {
                             custom = "1"; 
                         }

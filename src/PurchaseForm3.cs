@@ -915,7 +915,7 @@ namespace TianMaoTaoBao_WholePage
                     // All spaces are removed from the title, including those between words.
                     string gstr = str_list[0].Replace(" - 阿里巴巴", "").Replace("\n", "").Replace("\r", "").Replace("<span>", "").Replace("</span>", "").Replace(" ", "");
                     dic.Add("商品存在", "1");
-                    dic.Add("商品标题", gstr.Replace(@"<spanclass =""title-text-iconbest-offer-icon"">", ""));
+                    dic.Add("商品标题", gstr.Replace(@"<spanclass=""title-text-iconbest-offer-icon"">", ""));
                 }
                 else
                 {
@@ -1111,7 +1111,7 @@ namespace TianMaoTaoBao_WholePage
                     startStr = @"class=""takla-item-text"">";
                     endStr = @"</div>";
                     str_list1 = BaseTools.str_FindStr(str_list[0], startStr, endStr, 0, false, false, false, "", "", @"&nbsp;", "");
-                    if (str_list.Count > 0)
+                    if (str_list1.Count > 0)
                     {
                         startStr = ">";
                         endStr = @"</span>";
@@ -1162,7 +1162,7 @@ namespace TianMaoTaoBao_WholePage
                     // Protocol-relative detail URLs get "http:" in front.
                     if (!str_list[0].Contains("http:") && !str_list[0].Contains("https:"))
                     {
-                        url3 = "http:" + str_list[0];
+                        url3 = "http:" + str_list[0].Replace("\"", "");
                     }
                     else
                     {

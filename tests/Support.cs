@@ -52,8 +52,8 @@ static class Work
 }
 
 /// <summary>
-/// A web site of the test's own on 127.0.0.1: fixed answers by path, and the Cookie header of
-/// the last request.
+/// A web site of the test's own on 127.0.0.1: fixed answers by path, the paths asked for and
+/// the Cookie header of the last request.
 /// </summary>
 class Site : IDisposable
 {
@@ -70,6 +70,7 @@ class Site : IDisposable
 
     public string Url { get; }
     public string LastCookie { get; private set; }
+    public List<string> Requested { get; } = new List<string>();
 
     public string Add(string path, string text)
     {
@@ -99,6 +100,7 @@ class Site : IDisposable
                 return;
             }
             LastCookie = context.Request.Headers["Cookie"];
+            Requested.Add(context.Request.Url.AbsolutePath);
             byte[] body;
             lock (pages)
             {
