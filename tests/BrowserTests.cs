@@ -35,21 +35,26 @@ public class BrowserTests
     }
 
     [Fact]
-    public void EnterAddressFillsTheDialogAndSavesWithTheSecondButton()
+    public void EnterAddressFillsTheDialogAndSaves()
     {
         Ui.Open(site.Add("/address.htm",
             "<a class=\"edit-temp-address link-lesser\" onclick=\"document.getElementById('dialog').style.display='block'\">edit</a>" +
             "<div id=\"dialog\" style=\"display:none\"><textarea class=\"copy-address\"></textarea>" +
-            "<button class=\"transform-address\" disabled onclick=\"parsed = true\">parse</button>" +
+            "<button class=\"transform-address button lang-button\" disabled onclick=\"parsed++\">parse</button>" +
             "<button class=\"button lang-button button-stress button-important save\" onclick=\"saved.push(0)\">save</button>" +
             "<button class=\"button lang-button button-stress button-important save\" onclick=\"saved.push(1)\">save</button></div>" +
-            "<script>var saved = [], parsed = false;</script>"));
+            "<script>var saved = [], parsed = 0;</script>"));
 
         Ui.Click("button2");
 
         Work.Until(() => Ui.Eval("saved.join()") == "1", "the second save button is clicked");
         Assert.Equal("某省某市某区 示例大厦1号 张三 13000000000", Ui.Eval("document.getElementsByClassName('copy-address')[0].value"));
-        Assert.Equal("True", Ui.Eval("parsed"));
+        Assert.Equal("1", Ui.Eval("parsed"));
+
+        // 手动点击匹配: parse again, then save with the first button.
+        Ui.Click("button3");
+        Assert.Equal("1,0", Ui.Eval("saved.join()"));
+        Assert.Equal("2", Ui.Eval("parsed"));
     }
 
     [Fact]
