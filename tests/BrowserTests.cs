@@ -1,5 +1,5 @@
-using System.IO;
 using TianMaoTaoBao_WholePage;
+using TianMaoTaoBao_WholePage.common;
 using Xunit;
 
 /// <summary>
@@ -96,7 +96,7 @@ public class BrowserTests
     {
         Ui.Open(site.Add("/order/confirm_order.htm", "<script>document.cookie = 'tracked=yes42; path=/';</script>"));
 
-        Work.Until(() => File.ReadAllText("Config.ini").Contains("logincookie=") && File.ReadAllText("Config.ini").Contains("tracked=yes42;"), "logincookie holds the cookie");
+        Work.Until(() => Helper.GetValue("logincookie").Contains("tracked=yes42;"), "logincookie holds the cookie");
         Assert.Equal("yes42", PurchaseForm3.MyCookies["tracked"]);
     }
 

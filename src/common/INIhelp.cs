@@ -13,6 +13,9 @@ namespace TianMaoTaoBao_WholePage.common
     {
         private const string Section = "[Config]";
 
+        // Page events write from the browser's thread while the form reads.
+        private static readonly object FileLock = new object();
+
         private static string FilePath
         {
             get { return Directory.GetCurrentDirectory() + "\\Config.ini"; }
@@ -20,17 +23,20 @@ namespace TianMaoTaoBao_WholePage.common
 
         public static void SetValue(string key, string value)
         {
-            List<string> lines = File.Exists(FilePath) ? File.ReadAllLines(FilePath, Encoding.UTF8).ToList() : new List<string> { Section };
-            int index = lines.FindIndex(l => l.StartsWith(key + "="));
-            if (index >= 0)
+            lock (FileLock)
             {
-                lines[index] = key + "=" + value;
+                List<string> lines = File.Exists(FilePath) ? File.ReadAllLines(FilePath, Encoding.UTF8).ToList() : new List<string> { Section };
+                int index = lines.FindIndex(l => l.StartsWith(key + "="));
+                if (index >= 0)
+                {
+                    lines[index] = key + "=" + value;
+                }
+                else
+                {
+                    lines.Add(key + "=" + value);
+                }
+                File.WriteAllLines(FilePath, lines, Encoding.UTF8);
             }
-            else
-            {
-                lines.Add(key + "=" + value);
-            }
-            File.WriteAllLines(FilePath, lines, Encoding.UTF8);
         }
 
         /// <summary>
@@ -38,12 +44,15 @@ namespace TianMaoTaoBao_WholePage.common
         /// </summary>
         public static string GetValue(string key)
         {
-            if (!File.Exists(FilePath))
+            lock (FileLock)
             {
-                return "";
+                if (!File.Exists(FilePath))
+                {
+                    return "";
+                }
+                string line = File.ReadAllLines(FilePath, Encoding.UTF8).FirstOrDefault(l => l.StartsWith(key + "="));
+                return line == null ? "" : line.Substring(key.Length + 1);
             }
-            string line = File.ReadAllLines(FilePath, Encoding.UTF8).FirstOrDefault(l => l.StartsWith(key + "="));
-            return line == null ? "" : line.Substring(key.Length + 1);
         }
     }
 }
