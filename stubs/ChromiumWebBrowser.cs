@@ -214,24 +214,36 @@ namespace CefSharp
         public List<long> GetFrameIdentifiers()
         {
             List<long> identifiers = new List<long>();
-            AddFrames(control.Send("Page.getFrameTree", null).Result["frameTree"], identifiers);
+            lock (frameNumbers)
+            {
+                foreach (JToken frame in Frames())
+                {
+                    if (!frameNumbers.Contains((string)frame["id"]))
+                    {
+                        frameNumbers.Add((string)frame["id"]);
+                    }
+                    identifiers.Add(frameNumbers.IndexOf((string)frame["id"]));
+                }
+            }
             return identifiers;
         }
 
-        private void AddFrames(JToken tree, List<long> identifiers)
+        /// <summary>
+        /// The page's frames as they are now, in document order.
+        /// </summary>
+        private List<JToken> Frames()
         {
-            string frameId = (string)tree["frame"]["id"];
-            lock (frameNumbers)
-            {
-                if (!frameNumbers.Contains(frameId))
-                {
-                    frameNumbers.Add(frameId);
-                }
-                identifiers.Add(frameNumbers.IndexOf(frameId));
-            }
+            List<JToken> frames = new List<JToken>();
+            AddFrames(control.Send("Page.getFrameTree", null).Result["frameTree"], frames);
+            return frames;
+        }
+
+        private static void AddFrames(JToken tree, List<JToken> frames)
+        {
+            frames.Add(tree["frame"]);
             foreach (JToken child in tree["childFrames"] ?? new JArray())
             {
-                AddFrames(child, identifiers);
+                AddFrames(child, frames);
             }
         }
 
@@ -281,25 +293,8 @@ namespace CefSharp
             {
                 return MainUrl;
             }
-            JToken frame = FindFrame(control.Send("Page.getFrameTree", null).Result["frameTree"], frameId);
+            JToken frame = Frames().Find(f => (string)f["id"] == frameId);
             return frame == null ? "" : (string)frame["url"];
-        }
-
-        private static JToken FindFrame(JToken tree, string frameId)
-        {
-            if ((string)tree["frame"]["id"] == frameId)
-            {
-                return tree["frame"];
-            }
-            foreach (JToken child in tree["childFrames"] ?? new JArray())
-            {
-                JToken found = FindFrame(child, frameId);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
         }
     }
 
