@@ -9,6 +9,7 @@ namespace TianMaoTaoBao_WholePage
         public string FileName = "";
         public string Url = "";
         public string Rj_id = "";
+        public Exception DownError = null;
         public Down_Fm()
         {
             InitializeComponent();
@@ -30,15 +31,22 @@ namespace TianMaoTaoBao_WholePage
         void client_DownloadProgressChanged(object sender, System.Net.DownloadProgressChangedEventArgs e)
         {
             pb_Jindu.Minimum = 0;
-            pb_Jindu.Maximum = (int)e.TotalBytesToReceive;
-            pb_Jindu.Value = (int)e.BytesReceived;
+            pb_Jindu.Maximum = 100;
+            pb_Jindu.Value = e.ProgressPercentage;
             lal_jindu.Visible = true;
             lal_jindu.Text = e.ProgressPercentage + "%";
         }
 
         void client_DownloadFileCompleted(object sender, System.ComponentModel.AsyncCompletedEventArgs e)
         {
-
+            if (e.Error != null)
+            {
+                DownError = e.Error;
+                this.Close();
+                return;
+            }
+            lal_jindu.Text = "100%";
+            timer1.Enabled = true;
         }
     
         private void timer1_Tick(object sender, EventArgs e)

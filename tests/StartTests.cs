@@ -45,11 +45,13 @@ public class StartTests
     }
 
     [Fact]
-    public void WithoutANewerVersionTheWindowOpens()
+    public void WithoutANewerVersionOrItsZipTheWindowOpens()
     {
         using (UpdateServer server = new UpdateServer("1.0.5", "7"))
+        using (Site site = new Site())
         {
-            foreach (string updateUrl in new[] { server.AnswerUrl, "http://127.0.0.1:" + Work.FreePort() + "/answer.txt" })
+            string noZip = site.Add("/answer.txt", "1.0.6|" + site.Url + "/update-1.0.6.zip");
+            foreach (string updateUrl in new[] { server.AnswerUrl, "http://127.0.0.1:" + Work.FreePort() + "/answer.txt", noZip })
             {
                 string dir = Work.NewFolder();
                 File.WriteAllText(Path.Combine(dir, "Config.ini"), "[Config]\nUpdateUrl=" + updateUrl + "\nRj_id=7\n");
@@ -58,7 +60,7 @@ public class StartTests
                     Work.Until(() => File.Exists(Path.Combine(dir, "Cache", "Ali", "DevToolsActivePort")), "the main window opened");
 
                     Assert.False(File.Exists(Path.Combine(dir, "update-1.0.5.zip")));
-                    // Only the unreachable server is logged.
+                    // Only the unreachable server and the failed download are logged.
                     Assert.Equal(updateUrl != server.AnswerUrl, app.File("ErrorRecordLog.txt") != null);
                 }
             }

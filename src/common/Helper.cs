@@ -48,8 +48,8 @@ namespace TianMaoTaoBao_WholePage.common
 
         /// <summary>
         /// Asks the update server at UpdateUrl for "newest version|zip URL" and, when the newest
-        /// version differs from the saved one, downloads and installs it with Down_Fm. No
-        /// UpdateUrl, no check.
+        /// version differs from the saved one, downloads and installs it with Down_Fm; a failed
+        /// download is thrown on to the caller. No UpdateUrl, no check.
         /// </summary>
         public static void ShiFouGengXin()
         {
@@ -71,6 +71,10 @@ namespace TianMaoTaoBao_WholePage.common
                 down.FileName = Path.GetFileName(new Uri(down.Url).LocalPath);
                 down.Rj_id = Program.appInfo.Rj_id;
                 down.ShowDialog();
+                if (down.DownError != null)
+                {
+                    throw down.DownError;
+                }
             }
         }
     }

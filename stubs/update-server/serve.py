@@ -3,8 +3,8 @@
 
 Builds the updater stand-in (updater.cs) as m_update<Rj_id>.exe with Mono's mcs, zips it into
 update-<version>.zip, writes the answer file answer.txt ("newest version|zip URL") and serves
-that folder on 127.0.0.1 with Python's http.server (which sends Content-Length, as the
-program's download progress needs). Point the program at it with UpdateUrl=<base>/answer.txt
+that folder on 127.0.0.1 with Python's http.server (which sends Content-Length, so the
+download window shows its progress). Point the program at it with UpdateUrl=<base>/answer.txt
 and Rj_id=<rj-id> in its Config.ini.
 """
 import argparse
