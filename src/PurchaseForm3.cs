@@ -68,7 +68,10 @@ namespace TianMaoTaoBao_WholePage
                 setting.AcceptLanguageList = "zh-CN,zh;q=0.8";
                 setting.PersistSessionCookies = true;
                 setting.UserAgent = "Mozilla/5.0(Windows NT 6.1; WOW64) AppleWebKit/537.36(KHTML, like Gecko) Chrome/70.0.3538.102 Safari/537.36";
-                Cef.Initialize(setting);
+                if (!Cef.IsInitialized)
+                {
+                    Cef.Initialize(setting);
+                }
                 Cef.EnableHighDPISupport();
 
                 string url = "https://m.1688.com/offer/607204723652.html?spm=a26g8.7664810.0.0&__noNativeRedirect__=1&scm=1007.27014.156279.0";
@@ -111,7 +114,7 @@ namespace TianMaoTaoBao_WholePage
         {
             System.Net.Cookie newCookie = new System.Net.Cookie(obj.Name, obj.Value);
             // Each cookie is appended as "name=value; ". Cookies a=1 and b=2 give "a=1; b=2; ".
-            // ltcook is never cleared in this class.
+            // ltcook is cleared before each visit of the cookie store.
             ltcook = ltcook + obj.Name + "=" + obj.Value + "; ";
             newCookie.Domain = obj.Domain;
 
@@ -174,6 +177,7 @@ namespace TianMaoTaoBao_WholePage
             visitor.SendCookie += new Action<CefSharp.Cookie>(visitor_SendCookie);
 
             var cookieManager = Cef.GetGlobalCookieManager();
+            ltcook = "";
             cookieManager.VisitAllCookies(visitor);
 
             Dictionary<string, string> dic = MyCookies;

@@ -83,14 +83,19 @@ namespace CefSharp
         /// <summary>The browser's DevTools WebSocket address.</summary>
         internal static string Endpoint { get; private set; }
 
+        public static bool IsInitialized
+        {
+            get { return chromium != null; }
+        }
+
         /// <summary>
-        /// Starts Chromium with the settings; once per process, later calls return false.
+        /// Starts Chromium with the settings; once per process, as in CEF later calls throw.
         /// </summary>
         public static bool Initialize(CefSettings settings)
         {
             if (chromium != null)
             {
-                return false;
+                throw new InvalidOperationException("The browser engine can be initialized only once per process");
             }
             string dataDir = settings.CachePath.Replace('\\', '/');
             Directory.CreateDirectory(dataDir);

@@ -98,6 +98,23 @@ public class BrowserTests
 
         Work.Until(() => Helper.GetValue("logincookie").Contains("tracked=yes42;"), "logincookie holds the cookie");
         Assert.Equal("yes42", PurchaseForm3.MyCookies["tracked"]);
+
+        // Saved again with the cookie's new value only.
+        Ui.Open(site.Add("/order/confirm_order.htm", "<script>document.cookie = 'tracked=yes43; path=/';</script>"));
+        Work.Until(() => Helper.GetValue("logincookie").Contains("tracked=yes43;"), "logincookie holds the new value");
+        Assert.DoesNotContain("yes42", Helper.GetValue("logincookie"));
+    }
+
+    [Fact]
+    public void ASecondWindowGetsItsOwnBrowser()
+    {
+        Assert.NotNull(Ui.Form.webBrowser1);
+
+        PurchaseForm3 second = Ui.Show();
+
+        Assert.NotNull(second.webBrowser1);
+        Assert.NotSame(Ui.Form.webBrowser1, second.webBrowser1);
+        second.Invoke((System.Action)second.Close);
     }
 
     [Fact]

@@ -171,7 +171,10 @@ static class Ui
         get { return form.Value; }
     }
 
-    private static PurchaseForm3 Show()
+    /// <summary>
+    /// Opens a new main window on a UI thread of its own.
+    /// </summary>
+    public static PurchaseForm3 Show()
     {
         Work.Enter();
         PurchaseForm3 shown = null;
