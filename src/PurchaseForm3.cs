@@ -1143,13 +1143,17 @@ namespace TianMaoTaoBao_WholePage
                     if (dic["商品属性"].Contains("货号"))
                     {
                         Dictionary<string, string> dics = new Dictionary<string, string>();
-                        // Each attribute must read "name:value" with an ASCII colon, and names
-                        // must be unique. Otherwise Split(...)[1] or dics.Add throws. A full-width
-                        // colon "：" is not split. For example, "货号:A01" maps 货号 to "A01".
+                        // Each attribute reads "name:value" with an ASCII or a full-width colon;
+                        // one without a colon is skipped, and a repeated name keeps its last value.
+                        // For example, "货号:A01" maps 货号 to "A01".
                         string[] hh = dic["商品属性"].Split(new string[] {splitStr }, StringSplitOptions.RemoveEmptyEntries);
                         for (int ii = 0; ii < hh.Length; ii++)
                         {
-                            dics.Add(hh[ii].Split(new char[] { ':' })[0], hh[ii].Split(new char[] { ':' })[1]);
+                            string[] kv = hh[ii].Split(new char[] { ':', '：' });
+                            if (kv.Length > 1)
+                            {
+                                dics[kv[0]] = kv[1];
+                            }
                         }
                         dic.Add("商品货号", dics["货号"]);
                     }
@@ -1368,8 +1372,8 @@ namespace TianMaoTaoBao_WholePage
                                     startStr = @"""canBookCount"":";
                                     endStr = @",";
                                     List<string> str_list4 = BaseTools.str_FindStr(str, startStr, endStr, 0, false, false, false, "", "", "", "");
-                                    // An empty stock count is written as "0".
-                                    if (string.IsNullOrEmpty(str_list4[0]))
+                                    // A missing or empty stock count is written as "0".
+                                    if (str_list4.Count == 0 || string.IsNullOrEmpty(str_list4[0]))
                                     {
                                         mystr = mystr + "0" + splitStr2;
                                     }
@@ -1520,7 +1524,7 @@ namespace TianMaoTaoBao_WholePage
                                     startStr = @"""canBookCount"":";
                                     endStr = @",";
                                     List<string> str_list4 = BaseTools.str_FindStr(str, startStr, endStr, 0, false, false, false, "", "", "", "");
-                                    if (string.IsNullOrEmpty(str_list4[0]))
+                                    if (str_list4.Count == 0 || string.IsNullOrEmpty(str_list4[0]))
                                     {
                                         mystr = mystr + "0" + splitStr2;
                                     }
@@ -1635,10 +1639,18 @@ namespace TianMaoTaoBao_WholePage
                                                 // first spec part, 2 second spec part, 3 colour
                                                 // image, 4 price, 5 discount price, 6 stock, 7 path,
                                                 // 8 the constant 1. Freight is added to fields 4 and
-                                                // 5 only, so the record layout built above must keep
-                                                // those positions.
-                                                cc[4] = (Convert.ToDecimal(cc[4]) + Convert.ToDecimal(myStr)).ToString();
-                                                cc[5] = (Convert.ToDecimal(cc[5]) + Convert.ToDecimal(myStr)).ToString();
+                                                // 5 only, where they hold a number ("--" stays), so
+                                                // the record layout built above must keep those
+                                                // positions.
+                                                decimal skuPrice;
+                                                if (decimal.TryParse(cc[4], out skuPrice))
+                                                {
+                                                    cc[4] = (skuPrice + Convert.ToDecimal(myStr)).ToString();
+                                                }
+                                                if (decimal.TryParse(cc[5], out skuPrice))
+                                                {
+                                                    cc[5] = (skuPrice + Convert.ToDecimal(myStr)).ToString();
+                                                }
                                                 childlist.Add(string.Join(splitStr2, cc));
                                             }
                                         }

@@ -32,7 +32,7 @@ public class ItemInfoTests
             "{\"prop\":\"尺码\",\"value\":[{\"name\":\"M\"},{\"name\":\"L\"}]}]," +
             "\"offerId\": \"601778488427\",\"displayPrice\":\"12.50-18.00\",\"skuMap\": {" +
             "\"红色&gt;M\":{\"specId\":\"s1\",\"price\":\"12.50\",\"discountPrice\":\"11.00\",\"canBookCount\":5,\"storageInfos\":[]}," +
-            "\"蓝色&gt;L\":{\"specId\":\"s2\",\"canBookCount\":0,\"storageInfos\":[]}}," +
+            "\"蓝色&gt;L\":{\"specId\":\"s2\",\"storageInfos\":[]}}," +
             "\"detailUrl\":\"" + site.Url.Replace("http:", "") + "/detail.html\"}</script></div>" +
             "<div class=\"takla-wap-dpl-box detail-footer-container\"></div>" +
             "<div data-trace=\"btnAttribute\"><div class=\"takla-item-text\"><span>货号:A01</span><span>材质:&#26825;&nbsp;</span></div></div>" +
@@ -93,6 +93,23 @@ public class ItemInfoTests
             "<div data-trace=\"btnAttribute\">none</div><div class=\"takla-wap-dpl-list dpl-has-margin-bottom\"></div>");
         Assert.Equal("", item["商品属性"]);
         Assert.Equal("", item["商品SKU图构造"]);
+    }
+
+    [Fact]
+    public void OddAttributesAndSkusStillGiveTheItem()
+    {
+        Helper.SaveValue("cb_addYunFei", "1");
+
+        // Custom SKUs, one without price, discount or stock; attributes with a full-width colon, a
+        // repeated name and none at all.
+        Dictionary<string, string> item = new PurchaseForm3().Get_ItemInfo("<span class=\"title-text\">T</span>" +
+            "<script>var d = {\"skuMap\": {\"红色\":{\"specId\":\"c1\",\"price\":\"3.00\",\"canBookCount\":7,\"saleCount\":1},\"蓝色\":{\"specId\":\"c2\",\"saleCount\":2}}};</script>" +
+            "<div data-trace=\"btnAttribute\"><div class=\"takla-item-text\"><span>货号：B02</span><span>材质:棉</span><span>材质:麻</span><span>新款</span></div></div>" +
+            "<div class=\"takla-wap-dpl-list dpl-has-margin-bottom\"></div><div class=\"price-rmb\"><span>&yen;</span>5.00</div>");
+
+        Assert.Equal("B02", item["商品货号"]);
+        Assert.Equal("有", item["是否有运费"]);
+        Assert.Equal(Record("c1", "红色", "--", "--", "8.00", "--", "7") + List + Record("c2", "蓝色", "--", "--", "--", "--", "0"), item["商品SKU图构造"]);
     }
 
     [Fact]
