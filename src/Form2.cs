@@ -31,6 +31,8 @@ namespace TianMaoTaoBao_WholePage
             string userid = "1111";
 
             string img_refer = UpLoadPicture_Uri_Caijian_WeiDian_New1(img, userid, 0, "", cookie_str);
+            img.Dispose();
+            response.Close();
 
            
 
@@ -56,7 +58,7 @@ namespace TianMaoTaoBao_WholePage
             byte[] endbyte = System.Text.Encoding.UTF8.GetBytes("\r\n------WebKitFormBoundary1IkoynT34c43X5j0--");
 
             //准备上传图片必需的boundary，添加必要的属性，具体信息大家可自行查询HTTP协议
-            string hBoundary = "------WebKitFormBoundary1IkoynT34c43X5j0\r\nContent-Disposition: form-data; name=\"imgfile\";filename=\"" + FileName + "\"\r\nContent-Type: image/png\r\n\r\n";
+            string hBoundary = "------WebKitFormBoundary1IkoynT34c43X5j0\r\nContent-Disposition: form-data; name=\"imgfile\";filename=\"" + FileName + "\"\r\nContent-Type: image/jpeg\r\n\r\n";
 
             byte[] hbyte = System.Text.Encoding.UTF8.GetBytes(hBoundary);
             System.IO.MemoryStream mem = new System.IO.MemoryStream();

@@ -414,7 +414,7 @@ namespace TianMaoTaoBao_WholePage
         private void InText1()
         {
             //尝试录入
-            Point point = this.PointToScreen(base.Location);
+            Point point = base.Location;
             WindowsInput.wintorkSi wintorkSi = new WindowsInput.wintorkSi();
             // Absolute mouse positions use 0..65535 across the primary screen. Integer division
             // truncates the scale: at 1920 px wide it is 34 instead of 34.13, so x = 1000 lands on
@@ -441,7 +441,7 @@ namespace TianMaoTaoBao_WholePage
         }
         private void InText()
         {
-            Point point = this.PointToScreen(base.Location);
+            Point point = base.Location;
             WindowsInput.wintorkSi wintorkSi = new WindowsInput.wintorkSi();
             int xx = 0xffff / System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
             int yy = 0xffff / System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
@@ -1798,7 +1798,7 @@ namespace TianMaoTaoBao_WholePage
                     int int_findPos11 = str_totalTxt.LastIndexOf(str_leftTxt);
                     if (int_findPos11 >= 0)
                     {
-                        int int_findPos11a1 = str_totalTxt.LastIndexOf(str_rightTxt, int_findPos11 + str_leftTxt.Length);
+                        int int_findPos11a1 = str_totalTxt.IndexOf(str_rightTxt, int_findPos11 + str_leftTxt.Length);
                         returnStr = str_totalTxt.Substring(int_findPos11 + str_leftTxt.Length, int_findPos11a1 - (int_findPos11 + str_leftTxt.Length));
                         returnStr = str_frontTxt + returnStr + str_afterTxt;
                     }
