@@ -415,7 +415,7 @@ namespace TianMaoTaoBao_WholePage
         {
             //尝试录入
             Point point = base.Location;
-            WindowsInput.wintorkSi wintorkSi = new WindowsInput.wintorkSi();
+            WindowsInput.InputSimulator inputSimulator = new WindowsInput.InputSimulator();
             // Absolute mouse positions use 0..65535 across the primary screen. Integer division
             // truncates the scale: at 1920 px wide it is 34 instead of 34.13, so x = 1000 lands on
             // 34000 rather than 34133.
@@ -431,9 +431,9 @@ namespace TianMaoTaoBao_WholePage
 
             // The mouse moves in absolute normalized coordinates, so the form must be on the
             // primary screen for the target to be right.
-            wintorkSi.Mouse.MoveMouseTo(xxx * xx, yyy * yy);
-            wintorkSi.Mouse.Sleep(300);
-            wintorkSi.Mouse.LeftButtonClick();
+            inputSimulator.Mouse.MoveMouseTo(xxx * xx, yyy * yy);
+            inputSimulator.Mouse.Sleep(300);
+            inputSimulator.Mouse.LeftButtonClick();
 
             this.ImeMode = ImeMode.Disable;
             webBrowser1.ImeMode = ImeMode.Disable;
@@ -442,7 +442,7 @@ namespace TianMaoTaoBao_WholePage
         private void InText()
         {
             Point point = base.Location;
-            WindowsInput.wintorkSi wintorkSi = new WindowsInput.wintorkSi();
+            WindowsInput.InputSimulator inputSimulator = new WindowsInput.InputSimulator();
             int xx = 0xffff / System.Windows.Forms.Screen.PrimaryScreen.Bounds.Width;
             int yy = 0xffff / System.Windows.Forms.Screen.PrimaryScreen.Bounds.Height;
 
@@ -451,30 +451,30 @@ namespace TianMaoTaoBao_WholePage
             double xxx = (double)(point.X + webBrowser1.Width / 2.2);
             double yyy = (double)(point.Y + webBrowser1.Height / 5);
 
-            wintorkSi.Mouse.MoveMouseTo(xxx * xx, yyy * yy);
-            wintorkSi.Mouse.Sleep(300);
-            wintorkSi.Mouse.LeftButtonClick();
+            inputSimulator.Mouse.MoveMouseTo(xxx * xx, yyy * yy);
+            inputSimulator.Mouse.Sleep(300);
+            inputSimulator.Mouse.LeftButtonClick();
 
             this.ImeMode = ImeMode.Disable;
             webBrowser1.ImeMode = ImeMode.Disable;
             // Twelve tabs move focus from the clicked spot to the address box. The count depends
             // on the page's tab order.
-            wintorkSi.Keyboard.KeyPress(VirtualKeyCode.TAB);
-            wintorkSi.Keyboard.KeyPress(VirtualKeyCode.TAB);
-            wintorkSi.Keyboard.KeyPress(VirtualKeyCode.TAB);
-            wintorkSi.Keyboard.KeyPress(VirtualKeyCode.TAB);
-            wintorkSi.Keyboard.KeyPress(VirtualKeyCode.TAB);
-            wintorkSi.Keyboard.KeyPress(VirtualKeyCode.TAB);
-            wintorkSi.Keyboard.KeyPress(VirtualKeyCode.TAB);
-            wintorkSi.Keyboard.KeyPress(VirtualKeyCode.TAB);
-            wintorkSi.Keyboard.KeyPress(VirtualKeyCode.TAB);
-            wintorkSi.Keyboard.KeyPress(VirtualKeyCode.TAB);
-            wintorkSi.Keyboard.KeyPress(VirtualKeyCode.TAB);
-            wintorkSi.Keyboard.KeyPress(VirtualKeyCode.TAB);
+            inputSimulator.Keyboard.KeyPress(VirtualKeyCode.TAB);
+            inputSimulator.Keyboard.KeyPress(VirtualKeyCode.TAB);
+            inputSimulator.Keyboard.KeyPress(VirtualKeyCode.TAB);
+            inputSimulator.Keyboard.KeyPress(VirtualKeyCode.TAB);
+            inputSimulator.Keyboard.KeyPress(VirtualKeyCode.TAB);
+            inputSimulator.Keyboard.KeyPress(VirtualKeyCode.TAB);
+            inputSimulator.Keyboard.KeyPress(VirtualKeyCode.TAB);
+            inputSimulator.Keyboard.KeyPress(VirtualKeyCode.TAB);
+            inputSimulator.Keyboard.KeyPress(VirtualKeyCode.TAB);
+            inputSimulator.Keyboard.KeyPress(VirtualKeyCode.TAB);
+            inputSimulator.Keyboard.KeyPress(VirtualKeyCode.TAB);
+            inputSimulator.Keyboard.KeyPress(VirtualKeyCode.TAB);
 
             // TextEntry types Unicode characters directly, so Chinese text goes in without the
             // IME.
-            wintorkSi.Keyboard.TextEntry("某省某市某区 示例大厦1号 张三 13000000000");
+            inputSimulator.Keyboard.TextEntry("某省某市某区 示例大厦1号 张三 13000000000");
         }
 
         private void button3_Click(object sender, EventArgs e)

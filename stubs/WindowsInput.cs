@@ -8,7 +8,7 @@ using WindowsInput.Native;
 
 namespace WindowsInput
 {
-    public class wintorkSi
+    public class InputSimulator
     {
         public MouseSimulator Mouse { get; } = new MouseSimulator();
         public KeyboardSimulator Keyboard { get; } = new KeyboardSimulator();
