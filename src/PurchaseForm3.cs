@@ -265,10 +265,10 @@ namespace TianMaoTaoBao_WholePage
             // .Result blocks the UI thread until the page source arrives. The lists below come
             // from this snapshot, while the clicks act on the live DOM, so the two must still
             // match.
-            string totalcookie = webBrowser1.GetMainFrame().GetSourceAsync().Result;
-            string getsjc = GetZhongjianStr(totalcookie, @"class=""list-leading""", "</ul>", "", "", 1, 1);
+            string pageSource = webBrowser1.GetMainFrame().GetSourceAsync().Result;
+            string colorListHtml = GetZhongjianStr(pageSource, @"class=""list-leading""", "</ul>", "", "", 1, 1);
 
-            List<string> colorlist = BaseTools.str_FindStr(getsjc, "<li>", "</li>", 0, true, false, false, "", "", "", "");
+            List<string> colorlist = BaseTools.str_FindStr(colorListHtml, "<li>", "</li>", 0, true, false, false, "", "", "", "");
             string str = "";
             string offerId = GetZhongjianStr(itemUrl + "&", @"offer/", ".htm", "", "", 1, 1);
 
@@ -278,10 +278,10 @@ namespace TianMaoTaoBao_WholePage
                 // This assumes one image per colour, in the same order.
                 for (int i = 0; i < colorlist.Count; i++)
                 {
-                    string skucas = GetZhongjianStr(colorlist[i], "title=\"", "\"", "", "", 1, 1);
+                    string colorTitle = GetZhongjianStr(colorlist[i], "title=\"", "\"", "", "", 1, 1);
                     // Colour and size must equal the page text exactly; the comparison is ordinal
                     // and case-sensitive.
-                    if (skucas == yanse)
+                    if (colorTitle == yanse)
                     {
                         str = "javascript:document.getElementsByClassName('image')[" + i + "].click()";
                         webBrowser1.ExecuteScriptAsync(str);
@@ -290,22 +290,22 @@ namespace TianMaoTaoBao_WholePage
                 }
             }
 
-            string hednang = GetZhongjianStr(totalcookie, @"class=""table-sku""", "</table>", "", "", 1, 1);
-            List<string> hednanglist = BaseTools.str_FindStr(hednang, "<tr", "</tr>", 0, true, false, false, "", "", "", "");
+            string skuTableHtml = GetZhongjianStr(pageSource, @"class=""table-sku""", "</table>", "", "", 1, 1);
+            List<string> skuRows = BaseTools.str_FindStr(skuTableHtml, "<tr", "</tr>", 0, true, false, false, "", "", "", "");
 
-            if (hednanglist.Count > 0)
+            if (skuRows.Count > 0)
             {
-                for (int i = 0; i < hednanglist.Count; i++)
+                for (int i = 0; i < skuRows.Count; i++)
                 {
                     // &quot; is stripped so the skuName value can be read. The value ends at the
                     // next comma.
-                    string chimaa = GetZhongjianStr(hednanglist[i].Replace("&quot;", ""), "skuName:", ",", "", "", 1, 1);
-                    if (chimaa == chima)
+                    string rowSize = GetZhongjianStr(skuRows[i].Replace("&quot;", ""), "skuName:", ",", "", "", 1, 1);
+                    if (rowSize == chima)
                     {
                         // Table row i maps to 'amount-up' element i + 1, so row 2 clicks index 3.
                         // Only one click is sent.
-                        int dd = i + 1;
-                        str = "javascript:document.getElementsByClassName('amount-up')[" + dd + "].click()";
+                        int amountUpIndex = i + 1;
+                        str = "javascript:document.getElementsByClassName('amount-up')[" + amountUpIndex + "].click()";
 
                         webBrowser1.ExecuteScriptAsync(str);
                         break;
@@ -314,36 +314,36 @@ namespace TianMaoTaoBao_WholePage
             }
 
             //解析所有尺码检测数量
-            Task<JavascriptResponse> tpsKIUO = webBrowser1.GetMainFrame().EvaluateScriptAsync("document.getElementsByTagName('tr').length", null);
+            Task<JavascriptResponse> rowCountTask = webBrowser1.GetMainFrame().EvaluateScriptAsync("document.getElementsByTagName('tr').length", null);
             // Counts every <tr> on the page and highlights each row whose data-sku-config skuName
             // equals the size. Each row costs one blocking script round trip.
-            string descsKIUO = "";
-            tpsKIUO.Wait();
-            if (tpsKIUO.Result.Result != null)
+            string rowCount = "";
+            rowCountTask.Wait();
+            if (rowCountTask.Result.Result != null)
             {
-                descsKIUO = tpsKIUO.Result.Result.ToString();
+                rowCount = rowCountTask.Result.Result.ToString();
             }
 
-            tpsKIUO.Dispose();
-            if (!string.IsNullOrEmpty(descsKIUO))
+            rowCountTask.Dispose();
+            if (!string.IsNullOrEmpty(rowCount))
             {
-                for (int i = 0; i < Convert.ToInt32(descsKIUO); i++)
+                for (int i = 0; i < Convert.ToInt32(rowCount); i++)
                 {
                     str = "";
-                    Task<JavascriptResponse> tpsKIUOs = webBrowser1.EvaluateScriptAsync("document.getElementsByTagName('tr')[" + i + "].getAttribute('data-sku-config')");
-                    tpsKIUOs.Wait();
-                    if (tpsKIUOs.Result.Result != null)
+                    Task<JavascriptResponse> skuConfigTask = webBrowser1.EvaluateScriptAsync("document.getElementsByTagName('tr')[" + i + "].getAttribute('data-sku-config')");
+                    skuConfigTask.Wait();
+                    if (skuConfigTask.Result.Result != null)
                     {
 
                         // The search pattern has literal quotes, so it matches only when the
                         // attribute text contains real quotes after &quot; is removed.
-                        string skuname = GetZhongjianStr(tpsKIUOs.Result.Result.ToString().Replace("&quot;", ""), @"""skuName"":""", @""",", "", "", 1, 1);
+                        string skuname = GetZhongjianStr(skuConfigTask.Result.Result.ToString().Replace("&quot;", ""), @"""skuName"":""", @""",", "", "", 1, 1);
                         if (skuname == chima)
                         {
                             webBrowser1.EvaluateScriptAsync("document.getElementsByTagName('tr')[" + i + "].style='color:red'");
                         }
                     }
-                    tpsKIUOs.Dispose();
+                    skuConfigTask.Dispose();
                 }
             }
         }
