@@ -363,32 +363,32 @@ namespace TianMaoTaoBao_WholePage
         }
         private void AutoDiZhi2()
         {
-            string str22 = "javascript:document.getElementsByClassName('edit-temp-address link-lesser')[0].click()";
-            webBrowser1.ExecuteScriptAsync(str22);
+            string openEditorScript = "javascript:document.getElementsByClassName('edit-temp-address link-lesser')[0].click()";
+            webBrowser1.ExecuteScriptAsync(openEditorScript);
             // A fixed 500 ms gives the edit dialog time to render. No check confirms it appeared.
             Thread.Sleep(1 * 500);
 
             //地址填写
-            string str222 = @" var el = document.getElementsByClassName('copy-address')[0]; el.value = '某省某市某区 示例大厦1号 张三 13000000000'; var evtObj,evtType = 'keyup',keyCode = 65;  if (document.createEvent) { if (window.KeyEvent) { evtObj = document.createEvent('KeyEvents'); evtObj.initKeyEvent(evtType, true, true, window, true, false, false, false, keyCode, 0); } else { evtObj = document.createEvent('UIEvents'); evtObj.initUIEvent(evtType, true, true, window, 1); delete evtObj.keyCode; if (typeof evtObj.keyCode === ""undefined"") { Object.defineProperty(evtObj, ""keyCode"", { value: keyCode });  } else {  evtObj.key = String.fromCharCode(keyCode); }} el.dispatchEvent(evtObj); } else if (document.createEventObject) { evtObj = document.createEventObject(); evtObj.keyCode = keyCode; el.fireEvent('on' + evtType, evtObj);} var event = document.createEvent('HTMLEvents'); event.initEvent('change',true,true,document.defaultView);  el.dispatchEvent(event); document.getElementsByClassName('transform-address')[0].removeAttribute('disabled');  document.getElementsByClassName('transform-address')[0].click(); setTimeout(function () { var els = document.getElementsByClassName('save'); for (var i = 0, len = els.length; i < len; i ++) {  var _el = els[i];  if ( window.getComputedStyle(_el).display !== 'none') { _el.click();  break;}}}, 1000); ";
+            string fillAddressScript = @" var el = document.getElementsByClassName('copy-address')[0]; el.value = '某省某市某区 示例大厦1号 张三 13000000000'; var evtObj,evtType = 'keyup',keyCode = 65;  if (document.createEvent) { if (window.KeyEvent) { evtObj = document.createEvent('KeyEvents'); evtObj.initKeyEvent(evtType, true, true, window, true, false, false, false, keyCode, 0); } else { evtObj = document.createEvent('UIEvents'); evtObj.initUIEvent(evtType, true, true, window, 1); delete evtObj.keyCode; if (typeof evtObj.keyCode === ""undefined"") { Object.defineProperty(evtObj, ""keyCode"", { value: keyCode });  } else {  evtObj.key = String.fromCharCode(keyCode); }} el.dispatchEvent(evtObj); } else if (document.createEventObject) { evtObj = document.createEventObject(); evtObj.keyCode = keyCode; el.fireEvent('on' + evtType, evtObj);} var event = document.createEvent('HTMLEvents'); event.initEvent('change',true,true,document.defaultView);  el.dispatchEvent(event); document.getElementsByClassName('transform-address')[0].removeAttribute('disabled');  document.getElementsByClassName('transform-address')[0].click(); setTimeout(function () { var els = document.getElementsByClassName('save'); for (var i = 0, len = els.length; i < len; i ++) {  var _el = els[i];  if ( window.getComputedStyle(_el).display !== 'none') { _el.click();  break;}}}, 1000); ";
             // The page only reacts to typed input, so a keyup with keyCode 65 and a change event
             // are dispatched after setting the value. The parse button is enabled by removing its
             // disabled attribute, because click() on a disabled button does nothing.
-            str222 = @" var el = document.getElementsByClassName('copy-address')[0]; el.value = '某省某市某区 示例大厦1号 张三 13000000000'; var evtObj,evtType = 'keyup',keyCode = 65;  if (document.createEvent) { if (window.KeyEvent) { evtObj = document.createEvent('KeyEvents'); evtObj.initKeyEvent(evtType, true, true, window, true, false, false, false, keyCode, 0); } else { evtObj = document.createEvent('UIEvents'); evtObj.initUIEvent(evtType, true, true, window, 1); delete evtObj.keyCode; if (typeof evtObj.keyCode === ""undefined"") { Object.defineProperty(evtObj, ""keyCode"", { value: keyCode });  } else {  evtObj.key = String.fromCharCode(keyCode); }} el.dispatchEvent(evtObj); } else if (document.createEventObject) { evtObj = document.createEventObject(); evtObj.keyCode = keyCode; el.fireEvent('on' + evtType, evtObj);} var event = document.createEvent('HTMLEvents'); event.initEvent('change',true,true,document.defaultView);  el.dispatchEvent(event); document.getElementsByClassName('transform-address')[0].removeAttribute('disabled');  document.getElementsByClassName('transform-address')[0].click(); ";
-            webBrowser1.ExecuteScriptAsync(str222);
+            fillAddressScript = @" var el = document.getElementsByClassName('copy-address')[0]; el.value = '某省某市某区 示例大厦1号 张三 13000000000'; var evtObj,evtType = 'keyup',keyCode = 65;  if (document.createEvent) { if (window.KeyEvent) { evtObj = document.createEvent('KeyEvents'); evtObj.initKeyEvent(evtType, true, true, window, true, false, false, false, keyCode, 0); } else { evtObj = document.createEvent('UIEvents'); evtObj.initUIEvent(evtType, true, true, window, 1); delete evtObj.keyCode; if (typeof evtObj.keyCode === ""undefined"") { Object.defineProperty(evtObj, ""keyCode"", { value: keyCode });  } else {  evtObj.key = String.fromCharCode(keyCode); }} el.dispatchEvent(evtObj); } else if (document.createEventObject) { evtObj = document.createEventObject(); evtObj.keyCode = keyCode; el.fireEvent('on' + evtType, evtObj);} var event = document.createEvent('HTMLEvents'); event.initEvent('change',true,true,document.defaultView);  el.dispatchEvent(event); document.getElementsByClassName('transform-address')[0].removeAttribute('disabled');  document.getElementsByClassName('transform-address')[0].click(); ";
+            webBrowser1.ExecuteScriptAsync(fillAddressScript);
             Thread.Sleep(1 * 500);
 
             // This uses the second matching save button, while AutoDiZhi and button3_Click use the
             // first. The index must match the dialog that is open.
-            string str22b = "javascript:document.getElementsByClassName('button lang-button button-stress button-important save')[1].click()";
-            webBrowser1.ExecuteScriptAsync(str22b);
+            string saveScript = "javascript:document.getElementsByClassName('button lang-button button-stress button-important save')[1].click()";
+            webBrowser1.ExecuteScriptAsync(saveScript);
         }
         private void AutoDiZhi()
         {
-            string str22 = "javascript:document.getElementsByClassName('edit-address-info link-lesser')[0].click()";
-            webBrowser1.ExecuteScriptAsync(str22);
+            string openEditorScript = "javascript:document.getElementsByClassName('edit-address-info link-lesser')[0].click()";
+            webBrowser1.ExecuteScriptAsync(openEditorScript);
 
-            string str221 = "javascript:document.getElementById('radio10').click()";
-            webBrowser1.ExecuteScriptAsync(str221);
+            string chooseRadioScript = "javascript:document.getElementById('radio10').click()";
+            webBrowser1.ExecuteScriptAsync(chooseRadioScript);
 
             // InText reads form and browser geometry, so it is marshalled to the UI thread.
             this.Invoke(new Bind2(InText));
@@ -396,19 +396,19 @@ namespace TianMaoTaoBao_WholePage
             // Together with the later waits this blocks for 4.5 s (2000 + 2000 + 500 ms), so it
             // must run off the UI thread.
             Thread.Sleep(2000);
-            string str22c = "javascript:document.getElementsByClassName('transform-address button lang-button')[0].click()";
-            webBrowser1.ExecuteScriptAsync(str22c);
+            string parseAddressScript = "javascript:document.getElementsByClassName('transform-address button lang-button')[0].click()";
+            webBrowser1.ExecuteScriptAsync(parseAddressScript);
             this.Invoke(new Bind2(InText1));
 
             Thread.Sleep(2000);
 
             //点击确认
-            string str22b = "javascript:document.getElementsByClassName('transform-address button lang-button')[0].click()";
-            webBrowser1.ExecuteScriptAsync(str22b);
+            string confirmScript = "javascript:document.getElementsByClassName('transform-address button lang-button')[0].click()";
+            webBrowser1.ExecuteScriptAsync(confirmScript);
             Thread.Sleep(1 * 500);
 
-            string str22bc = "javascript:document.getElementsByClassName('button lang-button button-stress button-important save')[0].click()";
-            webBrowser1.ExecuteScriptAsync(str22bc);
+            string saveScript = "javascript:document.getElementsByClassName('button lang-button button-stress button-important save')[0].click()";
+            webBrowser1.ExecuteScriptAsync(saveScript);
         }
 
         private void InText1()
@@ -480,11 +480,11 @@ namespace TianMaoTaoBao_WholePage
         private void button3_Click(object sender, EventArgs e)
         {
             // The 500 ms sleep below runs on the UI thread and freezes the form meanwhile.
-            string str22c = "javascript:document.getElementsByClassName('transform-address button lang-button')[0].click()";
-            webBrowser1.ExecuteScriptAsync(str22c);
+            string parseAddressScript = "javascript:document.getElementsByClassName('transform-address button lang-button')[0].click()";
+            webBrowser1.ExecuteScriptAsync(parseAddressScript);
             Thread.Sleep(1 * 500);
-            string str22b = "javascript:document.getElementsByClassName('button lang-button button-stress button-important save')[0].click()";
-            webBrowser1.ExecuteScriptAsync(str22b);
+            string saveScript = "javascript:document.getElementsByClassName('button lang-button button-stress button-important save')[0].click()";
+            webBrowser1.ExecuteScriptAsync(saveScript);
         }
 
         private void button4_Click(object sender, EventArgs e)
