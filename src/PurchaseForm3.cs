@@ -490,26 +490,26 @@ namespace TianMaoTaoBao_WholePage
         private void button4_Click(object sender, EventArgs e)
         {
             string bfbf = "COOKIE_PLACEHOLDER_1";
-            string el2 = "COOKIE_PLACEHOLDER_2";
+            string cookie = "COOKIE_PLACEHOLDER_2";
 
-            string tgg = "504738208253448114";
-            string url = "https://trade.1688.com/order/new_step_order_detail.htm?orderId=" + tgg + "&tracelog=20120313bscentertologisticsbuyer&#logisticsTabTitle";
-            // The order page is fetched with the el2 cookie string and decoded as GBK.
-            string js = HttpHelper.OpenUrl2(url, "GET", "", el2, null, Encoding.GetEncoding("gbk"));
+            string orderId = "504738208253448114";
+            string url = "https://trade.1688.com/order/new_step_order_detail.htm?orderId=" + orderId + "&tracelog=20120313bscentertologisticsbuyer&#logisticsTabTitle";
+            // The order page is fetched with the cookie string and decoded as GBK.
+            string orderPage = HttpHelper.OpenUrl2(url, "GET", "", cookie, null, Encoding.GetEncoding("gbk"));
             string startStr = "";
             string endStr = "";
             List<string> strlist = null;
             string yundanhao = "";
             string wuliugs = "";
             string wuliucode = "";
-            if (js.Contains("物流信息"))
+            if (orderPage.Contains("物流信息"))
             {
 
                 // Two passes: the label narrows the text to its value element, then the text
                 // inside that element is taken.
                 startStr = "运单号码：";
                 endStr = @"/dd>";
-                strlist = BaseTools.str_FindStr(js, startStr, endStr, 1, false, false, false, "", "", "", "");
+                strlist = BaseTools.str_FindStr(orderPage, startStr, endStr, 1, false, false, false, "", "", "", "");
                 if (strlist != null && strlist.Count > 0)
                 {
                     startStr = "<dd class=\"info-item-val\">";
@@ -529,7 +529,7 @@ namespace TianMaoTaoBao_WholePage
 
                 startStr = "物流公司：";
                 endStr = @"/dd>";
-                strlist = BaseTools.str_FindStr(js, startStr, endStr, 1, false, false, false, "", "", "", "");
+                strlist = BaseTools.str_FindStr(orderPage, startStr, endStr, 1, false, false, false, "", "", "", "");
                 if (strlist != null && strlist.Count > 0)
                 {
                     startStr = "<dd class=\"info-item-val\">";
@@ -551,7 +551,7 @@ namespace TianMaoTaoBao_WholePage
                 // missing attribute leaves its parameter empty.
                 startStr = @"class=""logistics-flow-exposure""";
                 endStr = ">";
-                strlist = BaseTools.str_FindStr(js, startStr, endStr, 1, false, false, false, "", "", "", "");
+                strlist = BaseTools.str_FindStr(orderPage, startStr, endStr, 1, false, false, false, "", "", "", "");
                 if (strlist.Count > 0)
                 {
                     string str = strlist[0];
@@ -597,8 +597,8 @@ namespace TianMaoTaoBao_WholePage
                     }
 
                     //获取物流异常
-                    string url22 = "https://wuliu.1688.com/order/ajax/logistics_trace_ajax.jsx?_input_charset=UTF-8&callback=jQuery17206685000385273367_1574233788664&tradeId=" + tradeId + "&mailNo=" + billNo + "&cpCode=" + companyNo + "&cpName=" + companyName + "&tradeSourceType=&logisticsId=" + logisticsId + "&viewType=buyer";
-                    string html = HttpHelper.OpenUrl2(url22, "GET", "", el2, null, Encoding.GetEncoding("gbk"));
+                    string traceUrl = "https://wuliu.1688.com/order/ajax/logistics_trace_ajax.jsx?_input_charset=UTF-8&callback=jQuery17206685000385273367_1574233788664&tradeId=" + tradeId + "&mailNo=" + billNo + "&cpCode=" + companyNo + "&cpName=" + companyName + "&tradeSourceType=&logisticsId=" + logisticsId + "&viewType=buyer";
+                    string html = HttpHelper.OpenUrl2(traceUrl, "GET", "", cookie, null, Encoding.GetEncoding("gbk"));
                 }
 
 
@@ -624,23 +624,23 @@ namespace TianMaoTaoBao_WholePage
             webBrowser1.EvaluateScriptAsync("textareaDom.dispatchEvent(new Event('change', {bubbles: true, cancelable: true}))");
             webBrowser1.EvaluateScriptAsync("textareaDom.dispatchEvent(new Event('blur', {bubbles: true, cancelable: true}))");
 
-            Task<JavascriptResponse> tp22 = webBrowser1.EvaluateScriptAsync("document.getElementsByClassName('control').length");
-            string desc = "";
-            tp22.Wait();
-            if (tp22.Result.Result != null)
+            Task<JavascriptResponse> controlCountTask = webBrowser1.EvaluateScriptAsync("document.getElementsByClassName('control').length");
+            string controlCount = "";
+            controlCountTask.Wait();
+            if (controlCountTask.Result.Result != null)
             {
-                desc = tp22.Result.Result.ToString();
+                controlCount = controlCountTask.Result.Result.ToString();
             }
 
-            tp22.Dispose();
+            controlCountTask.Dispose();
             // This targets the last 'control' element; 5 controls give index 4. An empty result
             // makes Convert.ToInt32 throw.
-            int yongshu = Convert.ToInt32(desc) - 1;
+            int lastControl = Convert.ToInt32(controlCount) - 1;
             webBrowser1.EvaluateScriptAsync(@"var node=document.createElement(""strong"");");
             webBrowser1.EvaluateScriptAsync("node.innerText = '（赚11.67）'");
             webBrowser1.EvaluateScriptAsync("node.setAttribute('style','font-weight:bold;font-size:16px;color:red')");
             // Relies on the node global created by the scripts above.
-            webBrowser1.EvaluateScriptAsync("document.getElementsByClassName('control')[" + yongshu + "].parentNode.appendChild(node)");
+            webBrowser1.EvaluateScriptAsync("document.getElementsByClassName('control')[" + lastControl + "].parentNode.appendChild(node)");
         }
 
         private void button6_Click(object sender, EventArgs e)
@@ -666,9 +666,9 @@ namespace TianMaoTaoBao_WholePage
         private void button7_Click(object sender, EventArgs e)
         {
             // Blocks the UI thread until the page source arrives.
-            string cc = webBrowser1.GetMainFrame().GetSourceAsync().Result;
+            string pageSource = webBrowser1.GetMainFrame().GetSourceAsync().Result;
 
-            Get_ItemInfo(cc);
+            Get_ItemInfo(pageSource);
         }
 
 
