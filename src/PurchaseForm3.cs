@@ -1003,9 +1003,9 @@ namespace TianMaoTaoBao_WholePage
 
 
 
-                    // JSON with no skuProps object leaves jidao.skuProps null. A parse error is
+                    // JSON with no skuProps object leaves skuModel.skuProps null. A parse error is
                     // not caught in this method.
-                    GetSKuModel jidao = Newtonsoft.Json.JsonConvert.DeserializeObject<GetSKuModel>(guigeinfo);
+                    GetSKuModel skuModel = Newtonsoft.Json.JsonConvert.DeserializeObject<GetSKuModel>(guigeinfo);
 
                     List<string> skuId_list = new List<string>();
                     List<string> color_list = new List<string>();
@@ -1015,36 +1015,36 @@ namespace TianMaoTaoBao_WholePage
                     // Requires 商品主图 to have been added above. The first main image stands in for
                     // any colour that has no picture of its own.
                     string[] str = splitSpecial(dic["商品主图"], splitStr, true);
-                    if (jidao.skuProps.skuProps != null)
+                    if (skuModel.skuProps.skuProps != null)
                     {
                         // With one property, only colours are produced. With two or more, [0]
                         // gives the colours and [1] the sizes, and any further properties are
                         // ignored.
-                        if (jidao.skuProps.skuProps.Length == 1)
+                        if (skuModel.skuProps.skuProps.Length == 1)
                         {
-                            for (int bb = 0; bb < jidao.skuProps.skuProps[0].value.Length; bb++)
+                            for (int bb = 0; bb < skuModel.skuProps.skuProps[0].value.Length; bb++)
                             {
                                 if (color != "")
                                 {
-                                    if (jidao.skuProps.skuProps[0].value[bb].imageUrl == null)
+                                    if (skuModel.skuProps.skuProps[0].value[bb].imageUrl == null)
                                     {
-                                        color = color + splitStr + jidao.skuProps.skuProps[0].value[bb].name + splitStr2 + str[0];
+                                        color = color + splitStr + skuModel.skuProps.skuProps[0].value[bb].name + splitStr2 + str[0];
                                     }
                                     else
                                     {
-                                        color = color + splitStr + jidao.skuProps.skuProps[0].value[bb].name + splitStr2 + jidao.skuProps.skuProps[0].value[bb].imageUrl;
+                                        color = color + splitStr + skuModel.skuProps.skuProps[0].value[bb].name + splitStr2 + skuModel.skuProps.skuProps[0].value[bb].imageUrl;
                                     }
 
                                 }
                                 else
                                 {
-                                    if (jidao.skuProps.skuProps[0].value[bb].imageUrl == null)
+                                    if (skuModel.skuProps.skuProps[0].value[bb].imageUrl == null)
                                     {
-                                        color = jidao.skuProps.skuProps[0].value[bb].name + splitStr2 + str[0];
+                                        color = skuModel.skuProps.skuProps[0].value[bb].name + splitStr2 + str[0];
                                     }
                                     else
                                     {
-                                        color = jidao.skuProps.skuProps[0].value[bb].name + splitStr2 + jidao.skuProps.skuProps[0].value[bb].imageUrl;
+                                        color = skuModel.skuProps.skuProps[0].value[bb].name + splitStr2 + skuModel.skuProps.skuProps[0].value[bb].imageUrl;
                                     }
 
                                 }
@@ -1053,44 +1053,44 @@ namespace TianMaoTaoBao_WholePage
                         }
                         else
                         {
-                            for (int bb = 0; bb < jidao.skuProps.skuProps[0].value.Length; bb++)
+                            for (int bb = 0; bb < skuModel.skuProps.skuProps[0].value.Length; bb++)
                             {
                                 if (color != "")
                                 {
-                                    if (jidao.skuProps.skuProps[0].value[bb].imageUrl == null)
+                                    if (skuModel.skuProps.skuProps[0].value[bb].imageUrl == null)
                                     {
-                                        color = color + splitStr + jidao.skuProps.skuProps[0].value[bb].name + splitStr2 + str[0];
+                                        color = color + splitStr + skuModel.skuProps.skuProps[0].value[bb].name + splitStr2 + str[0];
                                     }
                                     else
                                     {
-                                        color = color + splitStr + jidao.skuProps.skuProps[0].value[bb].name + splitStr2 + jidao.skuProps.skuProps[0].value[bb].imageUrl;
+                                        color = color + splitStr + skuModel.skuProps.skuProps[0].value[bb].name + splitStr2 + skuModel.skuProps.skuProps[0].value[bb].imageUrl;
                                     }
 
                                 }
                                 else
                                 {
-                                    if (jidao.skuProps.skuProps[0].value[bb].imageUrl == null)
+                                    if (skuModel.skuProps.skuProps[0].value[bb].imageUrl == null)
                                     {
-                                        color = jidao.skuProps.skuProps[0].value[bb].name + splitStr2 + str[0];
+                                        color = skuModel.skuProps.skuProps[0].value[bb].name + splitStr2 + str[0];
                                     }
                                     else
                                     {
-                                        color = jidao.skuProps.skuProps[0].value[bb].name + splitStr2 + jidao.skuProps.skuProps[0].value[bb].imageUrl;
+                                        color = skuModel.skuProps.skuProps[0].value[bb].name + splitStr2 + skuModel.skuProps.skuProps[0].value[bb].imageUrl;
                                     }
 
                                 }
                             }
                             dic.Add("颜色", color);
 
-                            for (int aa = 0; aa < jidao.skuProps.skuProps[1].value.Length; aa++)
+                            for (int aa = 0; aa < skuModel.skuProps.skuProps[1].value.Length; aa++)
                             {
                                 if (size != "")
                                 {
-                                    size = size + splitStr + jidao.skuProps.skuProps[1].value[aa].name;
+                                    size = size + splitStr + skuModel.skuProps.skuProps[1].value[aa].name;
                                 }
                                 else
                                 {
-                                    size = jidao.skuProps.skuProps[1].value[aa].name;
+                                    size = skuModel.skuProps.skuProps[1].value[aa].name;
                                 }
                             }
                             dic.Add("尺码", size);
@@ -1146,10 +1146,10 @@ namespace TianMaoTaoBao_WholePage
                         // Each attribute reads "name:value" with an ASCII or a full-width colon;
                         // one without a colon is skipped, and a repeated name keeps its last value.
                         // For example, "货号:A01" maps 货号 to "A01".
-                        string[] hh = dic["商品属性"].Split(new string[] {splitStr }, StringSplitOptions.RemoveEmptyEntries);
-                        for (int ii = 0; ii < hh.Length; ii++)
+                        string[] attributes = dic["商品属性"].Split(new string[] {splitStr }, StringSplitOptions.RemoveEmptyEntries);
+                        for (int ii = 0; ii < attributes.Length; ii++)
                         {
-                            string[] kv = hh[ii].Split(new char[] { ':', '：' });
+                            string[] kv = attributes[ii].Split(new char[] { ':', '：' });
                             if (kv.Length > 1)
                             {
                                 dics[kv[0]] = kv[1];
@@ -1259,7 +1259,7 @@ namespace TianMaoTaoBao_WholePage
                                 {
                                     string str_id = BaseTools.str_FindStr(str, startStr, endStr, 0, false, false, false, "", "", "", "")[0];
                                     mystr = mystr + str_id + splitStr2;
-                                    string gg = "";
+                                    string colorField = "";
                                     startStr = "\"";
                                     endStr = "\":{";
                                     string str2 = "";
@@ -1280,7 +1280,7 @@ namespace TianMaoTaoBao_WholePage
                                     if (str3.Length != 0)
                                     {
                                         mystr = mystr + str3[0] + splitStr2;
-                                        gg = str3[0] + splitStr2;
+                                        colorField = str3[0] + splitStr2;
                                     }
                                     else
                                     {
@@ -1288,7 +1288,7 @@ namespace TianMaoTaoBao_WholePage
                                         // empty. splitSpecial later drops empty entries, and an
                                         // empty field would shift every later index in the record.
                                         mystr = mystr + "--" + splitStr2;
-                                        gg = "--" + splitStr2;
+                                        colorField = "--" + splitStr2;
                                     }
                                     if (str3.Length > 1)
                                     {
@@ -1301,17 +1301,17 @@ namespace TianMaoTaoBao_WholePage
                                     string color2 = "--";
                                     if (dic.ContainsKey("颜色"))
                                     {
-                                        string[] strrr = splitSpecial(dic["颜色"], splitStr, true);
+                                        string[] colors = splitSpecial(dic["颜色"], splitStr, true);
                                         // The colour image is found by matching the first spec
                                         // part against the colour names built earlier. If nothing
                                         // matches it stays "--"; if several match, the last one
                                         // wins.
-                                        for (int ee = 0; ee < strrr.Length; ee++)
+                                        for (int ee = 0; ee < colors.Length; ee++)
                                         {
-                                            string[] strrrr = splitSpecial(strrr[ee], splitStr2, true);
-                                            if (strrrr[0] == gg.Replace(splitStr2, ""))
+                                            string[] colorParts = splitSpecial(colors[ee], splitStr2, true);
+                                            if (colorParts[0] == colorField.Replace(splitStr2, ""))
                                             {
-                                                color2 = strrrr[1];
+                                                color2 = colorParts[1];
                                             }
                                         }
                                     }
@@ -1460,13 +1460,13 @@ namespace TianMaoTaoBao_WholePage
                                     string color2 = "--";
                                     if (dic.ContainsKey("颜色"))
                                     {
-                                        string[] strrr = splitSpecial(dic["颜色"], splitStr, true);
-                                        for (int ee = 0; ee < strrr.Length; ee++)
+                                        string[] colors = splitSpecial(dic["颜色"], splitStr, true);
+                                        for (int ee = 0; ee < colors.Length; ee++)
                                         {
-                                            string[] strrrr = splitSpecial(strrr[ee], splitStr2, true);
-                                            if (strrrr[0] == color)
+                                            string[] colorParts = splitSpecial(colors[ee], splitStr2, true);
+                                            if (colorParts[0] == color)
                                             {
-                                                color2 = strrrr[1];
+                                                color2 = colorParts[1];
                                             }
                                         }
                                     }
@@ -1592,18 +1592,18 @@ namespace TianMaoTaoBao_WholePage
                                     {
                                         if (dic["商品价格"].Contains("-"))
                                         {
-                                            string[] aa = dic["商品价格"].Split(new char[] { '-' });
-                                            if (aa.Length != 0)
+                                            string[] prices = dic["商品价格"].Split(new char[] { '-' });
+                                            if (prices.Length != 0)
                                             {
                                                 // Freight is added as decimal, which keeps two
                                                 // places. With price "12.00-18.00" and freight
                                                 // "5.00" the result is "17.00-23.00". The conversion
                                                 // uses the current culture.
-                                                aa[0] = (Convert.ToDecimal(aa[0]) + Convert.ToDecimal(myStr)).ToString();
-                                                aa[1] = (Convert.ToDecimal(aa[1]) + Convert.ToDecimal(myStr)).ToString();
+                                                prices[0] = (Convert.ToDecimal(prices[0]) + Convert.ToDecimal(myStr)).ToString();
+                                                prices[1] = (Convert.ToDecimal(prices[1]) + Convert.ToDecimal(myStr)).ToString();
                                             }
 
-                                            dic["商品价格"] = aa[0] + "-" + aa[1];
+                                            dic["商品价格"] = prices[0] + "-" + prices[1];
                                         }
                                         else
                                         {
@@ -1614,27 +1614,27 @@ namespace TianMaoTaoBao_WholePage
                                     }
                                     if (dic.ContainsKey("商品SKU图构造"))
                                     {
-                                        string tas = dic["商品SKU图构造"];
-                                        List<string> str11 = new List<string>();
+                                        string skuRecords = dic["商品SKU图构造"];
+                                        List<string> records = new List<string>();
                                         List<string> childlist = new List<string>();
-                                        if (!string.IsNullOrEmpty(tas))
+                                        if (!string.IsNullOrEmpty(skuRecords))
                                         {
-                                            if (tas.Contains(splitStr))
+                                            if (skuRecords.Contains(splitStr))
                                             {
-                                                str11 = splitSpecial(tas, splitStr, true).ToList();
+                                                records = splitSpecial(skuRecords, splitStr, true).ToList();
                                             }
                                             else
                                             {
-                                                str11.Add(tas);
+                                                records.Add(skuRecords);
                                             }
 
 
                                         }
-                                        if (str11.Count > 0)
+                                        if (records.Count > 0)
                                         {
-                                            for (int i = 0; i < str11.Count; i++)
+                                            for (int i = 0; i < records.Count; i++)
                                             {
-                                                var cc = splitSpecial(str11[i], splitStr2, true);
+                                                var fields = splitSpecial(records[i], splitStr2, true);
                                                 // Each SKU record has fixed positions: 0 specId, 1
                                                 // first spec part, 2 second spec part, 3 colour
                                                 // image, 4 price, 5 discount price, 6 stock, 7 path,
@@ -1643,15 +1643,15 @@ namespace TianMaoTaoBao_WholePage
                                                 // the record layout built above must keep those
                                                 // positions.
                                                 decimal skuPrice;
-                                                if (decimal.TryParse(cc[4], out skuPrice))
+                                                if (decimal.TryParse(fields[4], out skuPrice))
                                                 {
-                                                    cc[4] = (skuPrice + Convert.ToDecimal(myStr)).ToString();
+                                                    fields[4] = (skuPrice + Convert.ToDecimal(myStr)).ToString();
                                                 }
-                                                if (decimal.TryParse(cc[5], out skuPrice))
+                                                if (decimal.TryParse(fields[5], out skuPrice))
                                                 {
-                                                    cc[5] = (skuPrice + Convert.ToDecimal(myStr)).ToString();
+                                                    fields[5] = (skuPrice + Convert.ToDecimal(myStr)).ToString();
                                                 }
-                                                childlist.Add(string.Join(splitStr2, cc));
+                                                childlist.Add(string.Join(splitStr2, fields));
                                             }
                                         }
                                         if (childlist.Count > 0)
