@@ -1795,11 +1795,11 @@ namespace TianMaoTaoBao_WholePage
                 string returnStr = "";
                 if (DaoChaState == 0)
                 {
-                    int int_findPos11 = str_totalTxt.LastIndexOf(str_leftTxt);
-                    if (int_findPos11 >= 0)
+                    int leftPos = str_totalTxt.LastIndexOf(str_leftTxt);
+                    if (leftPos >= 0)
                     {
-                        int int_findPos11a1 = str_totalTxt.IndexOf(str_rightTxt, int_findPos11 + str_leftTxt.Length);
-                        returnStr = str_totalTxt.Substring(int_findPos11 + str_leftTxt.Length, int_findPos11a1 - (int_findPos11 + str_leftTxt.Length));
+                        int rightPos = str_totalTxt.IndexOf(str_rightTxt, leftPos + str_leftTxt.Length);
+                        returnStr = str_totalTxt.Substring(leftPos + str_leftTxt.Length, rightPos - (leftPos + str_leftTxt.Length));
                         returnStr = str_frontTxt + returnStr + str_afterTxt;
                     }
                 }
@@ -1807,14 +1807,14 @@ namespace TianMaoTaoBao_WholePage
                 {
                     // Forward mode takes the first left marker and the first right marker after
                     // it. For example, "a[x]b[y]" with "[" and "]" gives "x".
-                    int int_findPos11 = str_totalTxt.IndexOf(str_leftTxt);
-                    if (int_findPos11 >= 0)
+                    int leftPos = str_totalTxt.IndexOf(str_leftTxt);
+                    if (leftPos >= 0)
                     {
                         // If the right marker is missing, IndexOf returns -1, Substring throws,
                         // and the catch returns "".
-                        int int_findPos11a1 = str_totalTxt.IndexOf(str_rightTxt, int_findPos11 + str_leftTxt.Length);
+                        int rightPos = str_totalTxt.IndexOf(str_rightTxt, leftPos + str_leftTxt.Length);
 
-                        returnStr = str_totalTxt.Substring(int_findPos11 + str_leftTxt.Length, int_findPos11a1 - (int_findPos11 + str_leftTxt.Length));
+                        returnStr = str_totalTxt.Substring(leftPos + str_leftTxt.Length, rightPos - (leftPos + str_leftTxt.Length));
                         returnStr = str_frontTxt + returnStr + str_afterTxt;
                     }
                 }
