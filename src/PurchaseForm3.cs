@@ -1685,7 +1685,7 @@ namespace TianMaoTaoBao_WholePage
         /// 打开网页
         /// </summary>  
         /// <param name="url">网站格式如:https://mail.sina.com.cn/</param>      
-        public static string OpenUrl(string url, string Method, string postData, bool useCookie, Dictionary<string, string> Heards, Encoding encodeing)
+        public static string OpenUrl(string url, string Method, string postData, bool useCookie, Dictionary<string, string> headers, Encoding responseEncoding)
         {
             HttpWebRequest request = null;
             HttpWebResponse response = null;
@@ -1695,40 +1695,40 @@ namespace TianMaoTaoBao_WholePage
                 #region 设置httpwebrequest
                 request = (HttpWebRequest)WebRequest.Create(url);
                 request.Method = Method;
-                if (Heards != null)
+                if (headers != null)
                 {
-                    foreach (string key in Heards.Keys)
+                    foreach (string key in headers.Keys)
                     {
                         // HttpWebRequest rejects these restricted headers through Headers.Add with
                         // an exception, so each is mapped to its own property.
                         if (key.ToLower() == "referer")
                         {
-                            request.Referer = Heards[key];
+                            request.Referer = headers[key];
                         }
                         else if (key.ToLower() == "host")
                         {
-                            request.Host = Heards[key];
+                            request.Host = headers[key];
                         }
                         else if (key.ToLower() == "user-agent")
                         {
-                            request.UserAgent = Heards[key];
+                            request.UserAgent = headers[key];
                         }
                         else if (key.ToLower() == "accept")
                         {
-                            request.Accept = Heards[key];
+                            request.Accept = headers[key];
                         }
                         else if (key.ToLower() == "content-type")
                         {
-                            request.ContentType = Heards[key];
+                            request.ContentType = headers[key];
                         }
                         else
                         {
-                            request.Headers.Add(key, Heards[key]);
+                            request.Headers.Add(key, headers[key]);
                         }
                     }
                 }
                 // These two are set after the header loop, so they override any Content-Type or
-                // User-Agent passed in Heards.
+                // User-Agent passed in headers.
                 request.ContentType = "application/x-www-form-urlencoded; charset=UTF-8";
                 request.UserAgent = "Mozilla/5.0 (Windows NT 10.0; WOW64) AppleWebKit/537.36 (KHTML, like Gecko) Chrome/45.0.2454.101 Safari/537.36";
 
@@ -1743,8 +1743,8 @@ namespace TianMaoTaoBao_WholePage
                 if (postData != null && postData != "")
                 {
 
-                    // The body is always sent as UTF-8. encodeing applies only to decoding the
-                    // response.
+                    // The body is always sent as UTF-8. responseEncoding applies only to decoding
+                    // the response.
                     UTF8Encoding encoding = new UTF8Encoding();
                     byte[] postBytes = encoding.GetBytes(postData);
                     //存储Post请求参数
@@ -1762,7 +1762,7 @@ namespace TianMaoTaoBao_WholePage
                     // response.Cookies is filled only when a CookieContainer was set, so cookies
                     // are kept only when useCookie is true.
                     container.Add(response.Cookies);
-                    StreamReader reader = new StreamReader(stream, encodeing);
+                    StreamReader reader = new StreamReader(stream, responseEncoding);
                     Result = reader.ReadToEnd();
                 }
                 return Result;
