@@ -60,9 +60,8 @@ namespace TianMaoTaoBao_WholePage
                 {
                     System.IO.File.Delete(SavePath + "\\" + FileName);
                 }
-                string strPath = "";
-                strPath = SavePath + "\\m_update" + Rj_id + ".exe";
-                string RuanJianBanBen = GlobalParams.banben_Array[0].ToString().Replace(".", "");
+                string strPath = SavePath + "\\m_update" + Rj_id + ".exe";
+                string RuanJianBanBen = GlobalParams.banben_Array[0].Replace(".", "");
                 common.Helper.StartProc(strPath, RuanJianBanBen);
                 Environment.Exit(0);
             }

@@ -180,11 +180,6 @@ namespace TianMaoTaoBao_WholePage
             ltcook = "";
             cookieManager.VisitAllCookies(visitor);
 
-            Dictionary<string, string> dic = MyCookies;
-            string cookie_m = null;
-            bool isok = MyCookies.TryGetValue("_m_h5_tk", out cookie_m);
-            string url = e.Browser.MainFrame.Url;
-
             if (!string.IsNullOrEmpty(uname))
             {
                 if (e.Browser.MainFrame.Url.Contains("login.taobao.com/member/login.jhtml"))
@@ -366,7 +361,7 @@ namespace TianMaoTaoBao_WholePage
             string openEditorScript = "javascript:document.getElementsByClassName('edit-temp-address link-lesser')[0].click()";
             webBrowser1.ExecuteScriptAsync(openEditorScript);
             // A fixed 500 ms gives the edit dialog time to render. No check confirms it appeared.
-            Thread.Sleep(1 * 500);
+            Thread.Sleep(500);
 
             //地址填写
             string fillAddressScript = @" var el = document.getElementsByClassName('copy-address')[0]; el.value = '某省某市某区 示例大厦1号 张三 13000000000'; var evtObj,evtType = 'keyup',keyCode = 65;  if (document.createEvent) { if (window.KeyEvent) { evtObj = document.createEvent('KeyEvents'); evtObj.initKeyEvent(evtType, true, true, window, true, false, false, false, keyCode, 0); } else { evtObj = document.createEvent('UIEvents'); evtObj.initUIEvent(evtType, true, true, window, 1); delete evtObj.keyCode; if (typeof evtObj.keyCode === ""undefined"") { Object.defineProperty(evtObj, ""keyCode"", { value: keyCode });  } else {  evtObj.key = String.fromCharCode(keyCode); }} el.dispatchEvent(evtObj); } else if (document.createEventObject) { evtObj = document.createEventObject(); evtObj.keyCode = keyCode; el.fireEvent('on' + evtType, evtObj);} var event = document.createEvent('HTMLEvents'); event.initEvent('change',true,true,document.defaultView);  el.dispatchEvent(event); document.getElementsByClassName('transform-address')[0].removeAttribute('disabled');  document.getElementsByClassName('transform-address')[0].click(); setTimeout(function () { var els = document.getElementsByClassName('save'); for (var i = 0, len = els.length; i < len; i ++) {  var _el = els[i];  if ( window.getComputedStyle(_el).display !== 'none') { _el.click();  break;}}}, 1000); ";
@@ -375,7 +370,7 @@ namespace TianMaoTaoBao_WholePage
             // disabled attribute, because click() on a disabled button does nothing.
             fillAddressScript = @" var el = document.getElementsByClassName('copy-address')[0]; el.value = '某省某市某区 示例大厦1号 张三 13000000000'; var evtObj,evtType = 'keyup',keyCode = 65;  if (document.createEvent) { if (window.KeyEvent) { evtObj = document.createEvent('KeyEvents'); evtObj.initKeyEvent(evtType, true, true, window, true, false, false, false, keyCode, 0); } else { evtObj = document.createEvent('UIEvents'); evtObj.initUIEvent(evtType, true, true, window, 1); delete evtObj.keyCode; if (typeof evtObj.keyCode === ""undefined"") { Object.defineProperty(evtObj, ""keyCode"", { value: keyCode });  } else {  evtObj.key = String.fromCharCode(keyCode); }} el.dispatchEvent(evtObj); } else if (document.createEventObject) { evtObj = document.createEventObject(); evtObj.keyCode = keyCode; el.fireEvent('on' + evtType, evtObj);} var event = document.createEvent('HTMLEvents'); event.initEvent('change',true,true,document.defaultView);  el.dispatchEvent(event); document.getElementsByClassName('transform-address')[0].removeAttribute('disabled');  document.getElementsByClassName('transform-address')[0].click(); ";
             webBrowser1.ExecuteScriptAsync(fillAddressScript);
-            Thread.Sleep(1 * 500);
+            Thread.Sleep(500);
 
             // This uses the second matching save button, while AutoDiZhi and button3_Click use the
             // first. The index must match the dialog that is open.
@@ -405,7 +400,7 @@ namespace TianMaoTaoBao_WholePage
             //点击确认
             string confirmScript = "javascript:document.getElementsByClassName('transform-address button lang-button')[0].click()";
             webBrowser1.ExecuteScriptAsync(confirmScript);
-            Thread.Sleep(1 * 500);
+            Thread.Sleep(500);
 
             string saveScript = "javascript:document.getElementsByClassName('button lang-button button-stress button-important save')[0].click()";
             webBrowser1.ExecuteScriptAsync(saveScript);
@@ -424,10 +419,10 @@ namespace TianMaoTaoBao_WholePage
 
             //定位坐标
 
-            double xxx = (double)(point.X + webBrowser1.Width / 2.2);
+            double xxx = point.X + webBrowser1.Width / 2.2;
             // The click target is about 45% across and 20% down the browser. For 1515×725 that is
             // +688.6 and +145 from the form origin; the height division is integer.
-            double yyy = (double)(point.Y + webBrowser1.Height / 5);
+            double yyy = point.Y + webBrowser1.Height / 5;
 
             // The mouse moves in absolute normalized coordinates, so the form must be on the
             // primary screen for the target to be right.
@@ -448,8 +443,8 @@ namespace TianMaoTaoBao_WholePage
 
             //定位坐标
 
-            double xxx = (double)(point.X + webBrowser1.Width / 2.2);
-            double yyy = (double)(point.Y + webBrowser1.Height / 5);
+            double xxx = point.X + webBrowser1.Width / 2.2;
+            double yyy = point.Y + webBrowser1.Height / 5;
 
             inputSimulator.Mouse.MoveMouseTo(xxx * xx, yyy * yy);
             inputSimulator.Mouse.Sleep(300);
@@ -482,7 +477,7 @@ namespace TianMaoTaoBao_WholePage
             // The 500 ms sleep below runs on the UI thread and freezes the form meanwhile.
             string parseAddressScript = "javascript:document.getElementsByClassName('transform-address button lang-button')[0].click()";
             webBrowser1.ExecuteScriptAsync(parseAddressScript);
-            Thread.Sleep(1 * 500);
+            Thread.Sleep(500);
             string saveScript = "javascript:document.getElementsByClassName('button lang-button button-stress button-important save')[0].click()";
             webBrowser1.ExecuteScriptAsync(saveScript);
         }
